@@ -1,5 +1,4 @@
-// The host's part, as Unity plays it: builds one scene with every script on its objects, sets their
-// inspector fields, plays six seconds of frames and prints the log and the Texts.
+// The host's part: builds the scene as Unity would, plays six seconds of frames, prints the Texts.
 using System;
 using System.Collections.Generic;
 using Steamworks;
@@ -15,7 +14,6 @@ GameObject Make(string tag = "Untagged", bool active = true) {
 Screen.SetResolution(2560, 1440, true);
 Make("MainCamera").AddComponent<Camera>();
 Make().AddComponent<MobileScreenResizer>();
-Make().AddComponent<AndroidDRM>();
 
 GameObject demo = Make(active: false);
 Text demoText = demo.AddComponent<Text>();
@@ -37,7 +35,7 @@ spawner.SetActive(true);
 NewCanvasImageResizer canvas = Make().AddComponent<NewCanvasImageResizer>();
 canvas.rectTransform = canvas.gameObject.AddComponent<RectTransform>();
 canvas.innerGraphics = new List<MaskableGraphic>();
-canvas.padding = new Vector2 { x = 10, y = 10 };
+canvas.padding = new Vector2 { x = 10 };
 foreach (float width in new[] { 100f, 50f }) {
     GameObject graphic = Make();
     graphic.AddComponent<RectTransform>().sizeDelta = new Vector2 { x = width, y = 30 };

@@ -34,6 +34,10 @@ public class IosNativeHelper : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy() {
+		GameCenterManager.Dispatcher.removeEventListener("game_center_player_authenticated", OnAuth);
+	}
+
 	void OnAuth(UnionAssets.FLE.CEvent e){
 		ISN_Result result = e.data as ISN_Result;
 		if (result.IsSucceeded) {

@@ -53,6 +53,10 @@ public class LeaderboardSubmissionHelper : MonoBehaviour {
 	        SteamCallbackHelper helper = GameObject.FindWithTag("SteamCallbackHelper").GetComponent<SteamCallbackHelper>();
 
 	        // The index must be below leaderboards.Count, which grows only as boards are found.
+	        if (toSubmit.leaderboardIndex < 0 || toSubmit.leaderboardIndex >= helper.leaderboards.Count) {
+	            submitting = false;
+	            return;
+	        }
 	        SteamAPICall_t apiCall = SteamUserStats.UploadLeaderboardScore(helper.leaderboards[toSubmit.leaderboardIndex],
 	            ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, toSubmit.score, null, 0);
 	        helper.m_LeaderboardScoreUploaded.Set(apiCall);

@@ -21,7 +21,7 @@ namespace Steamworks {
 
     public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodKeepBest = 1 }
 
-    // Steam's side: the boards that exist, by name (handle = position + 1), and each one's kept score.
+    // Steam's side; a board's handle is its position in Leaderboards + 1.
     public static class SteamAPI {
         public static List<string> Leaderboards = new List<string>();
         public static Dictionary<string, int> Scores = new Dictionary<string, int>();
@@ -32,7 +32,6 @@ namespace Steamworks {
             return true;
         }
 
-        // Delivers the results of calls Set on an earlier frame.
         public static void RunCallbacks() {
             var due = pending.FindAll(p => p.setAt < Time.time);
             pending.RemoveAll(p => p.setAt < Time.time);

@@ -15,7 +15,10 @@ namespace UnityEngine {
             obj.destroyed = true;
             if (obj is GameObject o) {
                 Scene.objects.Remove(o);
-                foreach (Component c in o.components) c.destroyed = true;
+                foreach (Component c in o.components) {
+                    c.destroyed = true;
+                    c.Send("OnDestroy");
+                }
             }
         }
 
@@ -25,7 +28,6 @@ namespace UnityEngine {
         public static void DontDestroyOnLoad(Object target) { }
     }
 
-    /// <summary>The host's part: a fresh scene, prefabs, and playing one frame.</summary>
     public static class Scene {
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<(MonoBehaviour target, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
@@ -36,7 +38,6 @@ namespace UnityEngine {
             Time.time = Time.deltaTime = 0;
         }
 
-        // An asset: Find* never see it and it never wakes.
         public static GameObject NewPrefab() {
             GameObject prefab = new GameObject();
             objects.Remove(prefab);
@@ -195,7 +196,6 @@ namespace UnityEngine {
 
     public class Gyroscope {
         public bool enabled;
-        // The device's reading, set by the host.
         public Quaternion reading;
         public Quaternion attitude => enabled ? reading : default;
     }

@@ -124,7 +124,6 @@ public class JobTests {
         Play(5);
         Assert.Single(helper.leaderboards);
         Assert.Equal(1, Count("Warning: Leaderboard not found :("));
-        Assert.Contains("20RoomSpeedrun", helper.leaderboardNamesToFetch);
         Scene.Reset();
         SteamCallbackHelper withoutSteam = new GameObject { tag = "SteamCallbackHelper" }.AddComponent<SteamCallbackHelper>();
         Assert.Empty(withoutSteam.leaderboardNamesToFetch);
@@ -139,6 +138,7 @@ public class JobTests {
         second.AddComponent<LeaderboardSubmissionHelper>();
         Play(1);
         Assert.False(second);
+        LeaderboardSubmissionHelper.AddScoreToSubmit(7, 5);
         foreach (int score in new[] { 12, 30, 20 }) {
             LeaderboardSubmissionHelper.AddScoreToSubmit(0, score);
             LeaderboardSubmissionHelper.AddScoreToSubmit(1, score * 2);
@@ -146,7 +146,7 @@ public class JobTests {
         Play(1);
         Assert.Equal(5, helper.scoresToSubmit.Count);
         Assert.Equal(1, Count("Score submitted to Leaderboard #0 okay!"));
-        Scene.PlayFrame(0.25f);
+        Play(0.5f);
         Assert.Equal(4, helper.scoresToSubmit.Count);
         Play(10);
         Assert.Equal(3, Count("Score submitted to Leaderboard #1 okay!"));

@@ -14,6 +14,10 @@ namespace UnionAssets.FLE {
             listeners[eventName].Add(handler);
         }
 
+        public void removeEventListener(string eventName, DataEventHandlerFunction handler) {
+            listeners.GetValueOrDefault(eventName)?.Remove(handler);
+        }
+
         public void dispatch(string eventName, object data) {
             List<DataEventHandlerFunction> handlers;
             if (listeners.TryGetValue(eventName, out handlers)) {
