@@ -42,9 +42,7 @@ public class LeaderboardSubmissionHelper : MonoBehaviour {
 	    // second later.
 	    if (scoresToSubmit.Count > 0 && !submitting && SteamManager.Initialized) {
             submitting = true;
-            LeaderboardScoreToSubmit toSubmit = new LeaderboardScoreToSubmit();
-	        toSubmit.leaderboardIndex = scoresToSubmit[0].leaderboardIndex;
-            toSubmit.score = scoresToSubmit[0].score;
+            LeaderboardScoreToSubmit toSubmit = scoresToSubmit[0];
             // Dequeued before uploading, so a failed upload is not retried.
             scoresToSubmit.RemoveAt(0);
 
