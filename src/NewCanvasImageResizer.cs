@@ -11,12 +11,10 @@ public class NewCanvasImageResizer : MonoBehaviour
     private void UpdateSizes()
     {
         float totalWidth = 0;
-        float totalHeight = 0;
 
         foreach (MaskableGraphic t in innerGraphics) {
             Rect rect = t.GetPixelAdjustedRect();
             totalWidth += rect.width;
-            totalHeight += rect.height;
         }
         Vector2 sizeDelta = rectTransform.sizeDelta;
         // Only the width is set, from the summed widths plus padding on both sides: 100 + 50 with

@@ -221,14 +221,14 @@ namespace UnityEngine {
 
     public struct Quaternion { public float x, y, z, w; }
 
-    public struct Rect { public float width, height; }
+    public struct Rect { public float width; }
 }
 
 namespace UnityEngine.UI {
     public class MaskableGraphic : MonoBehaviour {
         public Rect GetPixelAdjustedRect() {
             Vector2 size = GetComponent<RectTransform>().sizeDelta;
-            return new Rect { width = size.x, height = size.y };
+            return new Rect { width = size.x };
         }
     }
 
