@@ -38,7 +38,7 @@ canvas.innerGraphics = new List<MaskableGraphic>();
 canvas.padding = new Vector2 { x = 10 };
 foreach (float width in new[] { 100f, 50f }) {
     GameObject graphic = Make();
-    graphic.AddComponent<RectTransform>().sizeDelta = new Vector2 { x = width, y = 30 };
+    graphic.AddComponent<RectTransform>().sizeDelta = new Vector2 { x = width };
     canvas.innerGraphics.Add(graphic.AddComponent<Text>());
 }
 

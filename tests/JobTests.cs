@@ -178,7 +178,7 @@ public class JobTests {
         canvas.padding = new Vector2 { x = 10 };
         foreach (float width in new[] { 100f, 50f }) {
             GameObject graphic = new GameObject();
-            graphic.AddComponent<RectTransform>().sizeDelta = new Vector2 { x = width, y = 20 };
+            graphic.AddComponent<RectTransform>().sizeDelta = new Vector2 { x = width };
             canvas.innerGraphics.Add(graphic.AddComponent<Text>());
         }
         Scene.PlayFrame(0.25f);
